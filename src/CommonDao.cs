@@ -3,13 +3,11 @@ using IVS.Framework.Common.Helper;
 using IVS.Framework.Core;
 using IVS.Framework.Data.DataContext;
 using IVS.Framework.Entities.Enums;
-using IVS.Framework.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
 using System.Text;
-using IVS.Framework.Entities;
 
 namespace IFMS.Handy.DAL
 {

@@ -37,7 +37,7 @@ namespace IFMS.Handy.DAL
 
                 // ExecuteQuery fills the list and returns the status code; the caller must read
                 // that code because the list can be left null.
-                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, ref listEmployee_Code);
+                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, out listEmployee_Code);
             }
             catch (Exception ex)
             {
@@ -82,7 +82,7 @@ namespace IFMS.Handy.DAL
                 }
                 #endregion query
 
-                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, ref listLocationLevelMax);
+                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, out listLocationLevelMax);
             }
             catch (Exception ex)
             {
@@ -118,7 +118,7 @@ namespace IFMS.Handy.DAL
                 }
                 #endregion query
 
-                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, ref listCheckLotNo);
+                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, out listCheckLotNo);
                 // On a database error the catch block leaves bResult false, so false does not
                 // prove the item is untracked; callers must check the returned result code as
                 // well.
@@ -165,7 +165,7 @@ namespace IFMS.Handy.DAL
                 }
                 #endregion query
 
-                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, ref listLocationManager);
+                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, out listLocationManager);
                 // The same rule as in CheckLotNo: an exception leaves bResult false, and only the
                 // returned code tells a failure apart from a warehouse without location
                 // management.
@@ -212,7 +212,7 @@ namespace IFMS.Handy.DAL
 
                 #endregion query
 
-                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, ref listItem_AssignWarehouse);
+                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, out listItem_AssignWarehouse);
             }
             catch (Exception ex)
             {
@@ -251,7 +251,7 @@ namespace IFMS.Handy.DAL
 
                 #endregion query
 
-                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, ref listItem_AssignWarehouse_Location);
+                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, out listItem_AssignWarehouse_Location);
             }
             catch (Exception ex)
             {
@@ -279,7 +279,7 @@ namespace IFMS.Handy.DAL
                 }
                 #endregion query
 
-                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, ref listWarehouseActive);
+                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, out listWarehouseActive);
             }
             catch (Exception ex)
             {
@@ -309,7 +309,7 @@ namespace IFMS.Handy.DAL
 
                 #endregion query
 
-                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, ref listItem_WarehouseAssign);
+                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, out listItem_WarehouseAssign);
             }
             catch (Exception ex)
             {
@@ -336,7 +336,7 @@ namespace IFMS.Handy.DAL
 
                 #endregion query
 
-                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, ref listCustomer_Active);
+                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, out listCustomer_Active);
             }
             catch (Exception ex)
             {
@@ -360,7 +360,7 @@ namespace IFMS.Handy.DAL
                      WHERE  " + SqlFunction.SpecialFieldName("Code") + @" = @Code  ");
                 queryBuilder.Parameters.Add("@Code", model.CustomerCode);
                 #endregion query
-                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, ref listCustomer);
+                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, out listCustomer);
             }
             catch (Exception ex)
             {
@@ -389,7 +389,7 @@ namespace IFMS.Handy.DAL
                     queryBuilder.AddWhere(LogicOperator.And, SqlFunction.SpecialFieldName("Code"), Comparison.Like, model.Code, "@Code", DataType.String);
                 }
                 #endregion query
-                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, ref listBusinessPartnerCode);
+                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, out listBusinessPartnerCode);
             }
             catch (Exception ex)
             {
@@ -418,7 +418,7 @@ namespace IFMS.Handy.DAL
                     queryBuilder.AddWhere(LogicOperator.And, SqlFunction.SpecialFieldName("Code"), Comparison.Like, model.Code, "@Code", DataType.String);
                 }
                 #endregion query
-                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, ref listBusinessPartnerCode_CustomerType);
+                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, out listBusinessPartnerCode_CustomerType);
             }
             catch (Exception ex)
             {
@@ -469,7 +469,7 @@ namespace IFMS.Handy.DAL
 
                 queryBuilder.Parameters.Add("@PONo", model.PONoCode);
                 #endregion query
-                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, ref listItem_WH_Location_PONo);
+                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, out listItem_WH_Location_PONo);
             }
             catch (Exception ex)
             {
@@ -508,7 +508,7 @@ namespace IFMS.Handy.DAL
                     queryBuilder.AddWhere(LogicOperator.And, "st_d.LocationCode", Comparison.Like, model.LocationCode, "@LocationCode", DataType.String);
                 }
                 #endregion query
-                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, ref listLotNo);
+                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, out listLotNo);
             }
             catch (Exception ex)
             {
@@ -540,7 +540,7 @@ namespace IFMS.Handy.DAL
                     queryBuilder.AddWhere(LogicOperator.And, "WarehouseCode", Comparison.Like, model.WarehouseCode, "@WarehouseCode", DataType.String);
                 }
                 #endregion query
-                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, ref listOperationIssue);
+                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, out listOperationIssue);
             }
             catch (Exception ex)
             {
@@ -565,7 +565,7 @@ namespace IFMS.Handy.DAL
                     WHERE po.PurposeType = 2  ");
 
                 #endregion query
-                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, ref listPONo_Outsource);
+                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, out listPONo_Outsource);
             }
             catch (Exception ex)
             {
@@ -595,7 +595,7 @@ namespace IFMS.Handy.DAL
                     queryBuilder.AddWhere(LogicOperator.And, "std.DocumentNumber", Comparison.Like, model.Transaction, "@DocumentNumber", DataType.String);
                 }
                 #endregion query
-                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, ref listItem_TransactionNo);
+                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, out listItem_TransactionNo);
             }
             catch (Exception ex)
             {
@@ -638,7 +638,7 @@ namespace IFMS.Handy.DAL
                 // BOMs or instructions matched.
                 queryBuilder.AddGroupBy("del.ItemCode");
                 #endregion query
-                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, ref listItemCode);
+                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, out listItemCode);
             }
             catch (Exception ex)
             {
@@ -682,7 +682,7 @@ namespace IFMS.Handy.DAL
                     queryBuilder.AddWhere(LogicOperator.And, "del.ItemCode", Comparison.Like, model.ItemCode, "@ItemCode", DataType.String);
                 }
                 #endregion query
-                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, ref listNeedQty);
+                currResult = DataAccessHelper.ExecuteQuery(queryBuilder, out listNeedQty);
             }
             catch (Exception ex)
             {

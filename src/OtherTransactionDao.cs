@@ -1,10 +1,8 @@
 using IFMS.Handy.Dto;
-using IVS.Framework.Common;
 using IVS.Framework.Common.Helper;
 using IVS.Framework.Core;
 using IVS.Framework.Data.DataContext;
 using IVS.Framework.Entities.Enums;
-using IVS.Framework.Interfaces;
 using System;
 using System.Collections.Generic;
 
@@ -34,7 +32,7 @@ namespace IFMS.Handy.DAL
                 // On any exception the list stays null and the result comes from
                 // ProcessDbException, so callers should check the returned code before using the
                 // list.
-                result = DataAccessHelper.ExecuteQuery(qb, ref listWarehouseActive);
+                result = DataAccessHelper.ExecuteQuery(qb, out listWarehouseActive);
             }
             catch (Exception ex)
             {
@@ -67,7 +65,7 @@ namespace IFMS.Handy.DAL
                     qb.AddWhere(LogicOperator.AND, "WarehouseCode", Comparison.EQ, model.WarehouseCode, "@WarehouseCode", DataType.NVarChar);
                 }
 
-                result = DataAccessHelper.ExecuteQuery(qb, ref listOperationIssue);
+                result = DataAccessHelper.ExecuteQuery(qb, out listOperationIssue);
             }
             catch (Exception ex)
             {
@@ -110,7 +108,7 @@ namespace IFMS.Handy.DAL
                     qb.AddWhere(LogicOperator.AND, "lc.WarehouseCode", Comparison.EQ, model.Warehouse, "@WarehouseCode", DataType.NVarChar);
                 }
 
-                result = DataAccessHelper.ExecuteQuery(qb, ref listLocationLevelMax);
+                result = DataAccessHelper.ExecuteQuery(qb, out listLocationLevelMax);
             }
             catch (Exception ex)
             {
@@ -143,7 +141,7 @@ namespace IFMS.Handy.DAL
                 // the filter.
                 qb.AddWhere(LogicOperator.AND, "WarehouseCode", Comparison.EQ, model.WarehouseCode, "@WarehouseCode", DataType.NVarChar);     
 
-                result = DataAccessHelper.ExecuteQuery(qb, ref listItem_AssignWarehouse);
+                result = DataAccessHelper.ExecuteQuery(qb, out listItem_AssignWarehouse);
             }
             catch (Exception ex)
             {
@@ -181,7 +179,7 @@ namespace IFMS.Handy.DAL
                     qb.AddWhere(LogicOperator.AND, SqlFunction.SpecialFieldName("Code"), Comparison.EQ, model.ItemCode, "@Code", DataType.NVarChar);
                 }
 
-                result = DataAccessHelper.ExecuteQuery(qb, ref listCheckLotNo);
+                result = DataAccessHelper.ExecuteQuery(qb, out listCheckLotNo);
                 // The flag is derived from the rows, not from the returned code, so a query that
                 // yields no rows leaves bResult false even when the call succeeds.
                 if (listCheckLotNo != null && listCheckLotNo.Count > 0)
@@ -232,7 +230,7 @@ namespace IFMS.Handy.DAL
                     qb.AddWhere(LogicOperator.AND, SqlFunction.SpecialFieldName("Code"), Comparison.EQ, model.Warehouse, "@Code", DataType.NVarChar);
                 }
 
-                result = DataAccessHelper.ExecuteQuery(qb, ref listLocationManager);
+                result = DataAccessHelper.ExecuteQuery(qb, out listLocationManager);
                 if (listLocationManager != null && listLocationManager.Count > 0)
                 {
                     bResult = true;
@@ -278,7 +276,7 @@ namespace IFMS.Handy.DAL
                     qb.AddWhere(LogicOperator.AND, "st_d.LocationCode", Comparison.EQ, model.LocationCode, "@LocationCode", DataType.NVarChar);
                 }
 
-                result = DataAccessHelper.ExecuteQuery(qb, ref listLotNo);
+                result = DataAccessHelper.ExecuteQuery(qb, out listLotNo);
             }
             catch (Exception ex)
             {
@@ -317,7 +315,7 @@ namespace IFMS.Handy.DAL
                     qb.AddWhere(LogicOperator.AND, "LocationCode", Comparison.EQ, model.LocationCode, "@LocationCode", DataType.NVarChar);
                 }
 
-                result = DataAccessHelper.ExecuteQuery(qb, ref listItem_AssignWarehouse_Location);
+                result = DataAccessHelper.ExecuteQuery(qb, out listItem_AssignWarehouse_Location);
             }
             catch (Exception ex)
             {

@@ -3,7 +3,6 @@ using IVS.Framework.Common.Helper;
 using IVS.Framework.Core;
 using IVS.Framework.Data.DataContext;
 using IVS.Framework.Entities.Enums;
-using IVS.Framework.Interfaces;
 using System;
 using System.Collections.Generic;
 
@@ -72,7 +71,7 @@ namespace IFMS.Handy.DAL
                         FROM so_salesorder 
                          WHERE " + SqlFunction.SpecialFieldName("Status") + @" NOT IN (3) ");
 
-                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, ref listSONo);
+                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, out listSONo);
             }
             catch (Exception ex)
             {
@@ -100,7 +99,7 @@ namespace IFMS.Handy.DAL
                          WHERE SONo = @SONo ");
                 sqlBuilder.Parameters.Add("@SONo", model.SONo);
 
-                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, ref listCustomer);
+                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, out listCustomer);
             }
             catch (Exception ex)
             {
@@ -133,7 +132,7 @@ namespace IFMS.Handy.DAL
                 {
                     sqlBuilder.AddWhere(LogicOperator.And, "SalesOrderNo", Comparison.Equals, model.SONo, "@SONo", DataType.String);
                 }
-                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, ref listItem_SO);
+                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, out listItem_SO);
             }
             catch (Exception ex)
             {
@@ -161,7 +160,7 @@ namespace IFMS.Handy.DAL
                         FROM so_salesorderdetail 
                          WHERE ItemCode = @ItemCode  ");
                 sqlBuilder.Parameters.Add("@ItemCode", model.ItemCode);
-                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, ref listItem_SO);
+                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, out listItem_SO);
 
                 if (listItem_SO != null && listItem_SO.Count > 0)
                 {
@@ -209,7 +208,7 @@ namespace IFMS.Handy.DAL
                     sqlBuilder.Parameters.Add("@Code", model.Warehouse);
                 }
 
-                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, ref listLocationManager);
+                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, out listLocationManager);
 
                 if (listLocationManager != null && listLocationManager.Count > 0)
                 {
@@ -257,7 +256,7 @@ namespace IFMS.Handy.DAL
                     sqlBuilder.AddWhere(LogicOperator.And, "lc.WarehouseCode", Comparison.Equals, model.Warehouse, "@WarehouseCode", DataType.String);
                 }
                 
-                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, ref listLocationLevelMax);
+                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, out listLocationLevelMax);
             }
             catch (Exception ex)
             {
@@ -294,7 +293,7 @@ namespace IFMS.Handy.DAL
                     sqlBuilder.AddWhere(LogicOperator.And, "st_d.LocationCode", Comparison.Equals, model.LocationCode, "@LocationCode", DataType.String);
                 }
 
-                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, ref listLotNo);
+                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, out listLotNo);
             }
             catch (Exception ex)
             {
@@ -322,16 +321,15 @@ namespace IFMS.Handy.DAL
                             , Name2 
                             , Name3 
                         FROM ms_items WHERE IsLotManagement=1 ");
-                // The item-code filter is added only when WarehouseCode is non-empty, yet it
-                // compares against ItemCode. With an empty WarehouseCode, every lot-managed item
-                // is returned.
-                if (!string.IsNullOrEmpty(model.WarehouseCode))
+                // The item-code filter is added only when ItemCode is non-empty. With an empty
+                // ItemCode, every lot-managed item is returned.
+                if (!string.IsNullOrEmpty(model.ItemCode))
                 {
                     sqlBuilder.AddWhere(LogicOperator.And, SqlFunction.SpecialFieldName("Code"), Comparison.Equals, model.ItemCode, "@Code", DataType.String);
                 }
 
 
-                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, ref listLotNo);
+                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, out listLotNo);
                 if (listLotNo != null && listLotNo.Count > 0)
                 {
                     bResult = true;

@@ -31,7 +31,7 @@ namespace IFMS.Handy.DAL
                             , DisplayName 
                         FROM ms_users 
                          WHERE  " + SqlFunction.SpecialFieldName("IsActive") + @" = 1 ");
-                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, ref listMCS_User);
+                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, out listMCS_User);
             }
             catch (Exception ex)
             {
@@ -59,7 +59,7 @@ namespace IFMS.Handy.DAL
                             , WarehouseCode 
                         FROM ms_locations  ");
 
-                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, ref listMCS_Location);
+                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, out listMCS_Location);
             }
             catch (Exception ex)
             {
@@ -97,7 +97,7 @@ namespace IFMS.Handy.DAL
                                                 WHERE FunctionCode LIKE 'Handy_%'
                                                 AND OperCode = 'All')");
 
-                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, ref lstMCS_Screen);
+                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, out lstMCS_Screen);
             }
             catch (Exception ex)
             {
@@ -127,7 +127,7 @@ namespace IFMS.Handy.DAL
                  WHERE 1 = 1
                  AND " + SqlFunction.SpecialFieldName("Status") + " = 1");
 
-                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, ref lstMCS_Employees);
+                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, out lstMCS_Employees);
             }
             catch (Exception ex)
             {
@@ -155,7 +155,7 @@ namespace IFMS.Handy.DAL
                         FROM ms_units 
                          WHERE " + SqlFunction.SpecialFieldName("IsActive") + @" = 1   ");
 
-                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, ref listMCS_Unit);
+                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, out listMCS_Unit);
             }
             catch (Exception ex)
             {
@@ -185,7 +185,7 @@ namespace IFMS.Handy.DAL
                         FROM ms_warehouses 
                          WHERE " + SqlFunction.SpecialFieldName("IsActive") + " = 1    ");
 
-                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, ref listMCS_Warehouse);
+                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, out listMCS_Warehouse);
             }
             catch (Exception ex)
             {
@@ -215,7 +215,7 @@ namespace IFMS.Handy.DAL
                         FROM sy_commons 
                          WHERE Type = 12     ");
 
-                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, ref listMCS_Status);
+                iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, out listMCS_Status);
             }
             catch (Exception ex)
             {
