@@ -196,7 +196,6 @@ CREATE TABLE IF NOT EXISTS t_countsheetdetail (
 );
 
 CREATE TABLE IF NOT EXISTS t_barcode (
-  ID INT AUTO_INCREMENT PRIMARY KEY,
   TransactionSubCode VARCHAR(50), TransactionDate DATETIME, ItemCode VARCHAR(50), QualityStatus VARCHAR(20),
   Quantity DECIMAL(18,4), LOT VARCHAR(50), WarehouseCode VARCHAR(50), CompanyCode VARCHAR(50),
   DocumentNumber VARCHAR(50), EmployeeCode VARCHAR(50), InstructionNo VARCHAR(50), OperationCode VARCHAR(50),
