@@ -191,8 +191,7 @@ CREATE TABLE IF NOT EXISTS t_countsheetheader (
 
 CREATE TABLE IF NOT EXISTS t_countsheetdetail (
   CountSheetNo VARCHAR(50), ItemCode VARCHAR(50), InventoryUnitCode VARCHAR(50), OperationCode VARCHAR(50),
-  LocationCode VARCHAR(50), LotNumber VARCHAR(50), QualityStatus VARCHAR(20), CountedQty DECIMAL(18,4),
-  BusinessPartnerTypes INT
+  LocationCode VARCHAR(50), LotNumber VARCHAR(50), QualityStatus VARCHAR(20), CountedQty DECIMAL(18,4)
 );
 
 CREATE TABLE IF NOT EXISTS t_barcode (

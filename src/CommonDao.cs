@@ -1621,8 +1621,10 @@ namespace IFMS.Handy.DAL
                 cmd.AddQuery(@" SELECT 
                        ItemCode 
                      FROM t_countsheetdetail 
-                     WHERE 1 = 1 
-                     AND  BusinessPartnerTypes = 1");
+                     WHERE 1 = 1 ");
+
+                cmd.AddWhere(LogicOperator.And, "CountSheetNo", Comparison.Equal, model.CountSheetNo, "@CountSheetNo", DataType.String);
+                if (!string.IsNullOrEmpty(model.ItemCode)) cmd.AddWhere(LogicOperator.And, "ItemCode", Comparison.Equal, model.ItemCode, "@ItemCode", DataType.String);
 
                 iRetCode = DataAccessHelper.ExecuteQuery<ItemCodeByCountSheetViewModel>(cmd, out listItemCodeByCountSheet);
             }

@@ -12,9 +12,8 @@ namespace IFMS.Handy.DAL
     public class IssueTransactionDao
     {
         /// <summary>
-        /// Checks that a code exists by selecting it back; an empty list means no match. The lookup
-        /// runs against ms_items, so what is matched is an item code given in the EmployeeCode
-        /// field.
+        /// Checks that the employee code exists in ms_employees by selecting it back; an empty list
+        /// means no match.
         /// </summary>
         public int GetEmployee_Code(DTO.Employee_CodeSearchModel model, out List<DTO.Employee_CodeViewModel> listEmployee_Code)
         {
@@ -30,7 +29,7 @@ namespace IFMS.Handy.DAL
                 // how the database names it.
                 queryBuilder.AddQuery(@"SELECT 
                        " + SqlFunction.SpecialFieldName("Code") + @"           
-                    FROM ms_items 
+                    FROM ms_employees 
                      WHERE " + SqlFunction.SpecialFieldName("Code") + @" = @Code ");
                 #endregion query
                 queryBuilder.Parameters.Add("@Code", model.EmployeeCode);

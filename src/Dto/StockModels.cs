@@ -252,6 +252,8 @@ namespace IFMS.Handy.Dto
 
     public class ItemCodeByCountSheetSearchModel
     {
+        public string CountSheetNo { get; set; }
+        public string ItemCode { get; set; }
     }
 
     public class ItemCodeByCountSheetViewModel

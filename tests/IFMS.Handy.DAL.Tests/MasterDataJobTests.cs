@@ -106,9 +106,9 @@ namespace IFMS.Handy.DAL.Tests
             Assert.Contains(activeItems, i => i.Code == "J3-I1" && i.Name1 == "Bolt");
             Assert.DoesNotContain(activeItems, i => i.Code == "J3-I2");
             var issue = new IssueTransactionDao();
-            Assert.Equal(0, issue.GetEmployee_Code(new Employee_CodeSearchModel { EmployeeCode = "J3-I2" }, out var codes));
-            Assert.Equal("J3-I2", codes.Single().Code);
-            Assert.Equal(0, issue.GetEmployee_Code(new Employee_CodeSearchModel { EmployeeCode = "J3-E1" }, out codes));
+            Assert.Equal(0, issue.GetEmployee_Code(new Employee_CodeSearchModel { EmployeeCode = "J3-E1" }, out var codes));
+            Assert.Equal("J3-E1", codes.Single().Code);
+            Assert.Equal(0, issue.GetEmployee_Code(new Employee_CodeSearchModel { EmployeeCode = "J3-I2" }, out codes));
             Assert.Empty(codes);
         }
 

@@ -84,14 +84,16 @@ namespace IFMS.Handy.DAL.Tests
                 .Add("t_countsheetheader", new { CountSheetNo = "J8-CS1", WarehouseCode = "J8-W", Status = 1 },
                     new { CountSheetNo = "J8-CS2", WarehouseCode = "J8-W", Status = 3 }, new { CountSheetNo = "J8-CS3", WarehouseCode = "J8-W", Status = 2 })
                 .Add("t_countsheetdetail",
-                    new { CountSheetNo = "J8-CS1", ItemCode = "J8-I1", InventoryUnitCode = "PCS", OperationCode = "J8-O", LocationCode = "J8-L1", LotNumber = "LA", QualityStatus = "1", CountedQty = 0m, BusinessPartnerTypes = 1 },
-                    new { CountSheetNo = "J8-CS1", ItemCode = "J8-I2", InventoryUnitCode = "PCS", OperationCode = "J8-O", LocationCode = "J8-L1", LotNumber = "LA", QualityStatus = "1", CountedQty = 0m, BusinessPartnerTypes = 0 });
+                    new { CountSheetNo = "J8-CS1", ItemCode = "J8-I1", InventoryUnitCode = "PCS", OperationCode = "J8-O", LocationCode = "J8-L1", LotNumber = "LA", QualityStatus = "1", CountedQty = 0m },
+                    new { CountSheetNo = "J8-CS1", ItemCode = "J8-I2", InventoryUnitCode = "PCS", OperationCode = "J8-O", LocationCode = "J8-L1", LotNumber = "LA", QualityStatus = "1", CountedQty = 0m },
+                    new { CountSheetNo = "J8-CS2", ItemCode = "J8-I3", InventoryUnitCode = "PCS" });
 
             Assert.Equal(0, common.GetCountSheetNo(new GetCountSheetNoSearchModel { WarehouseCode = "J8-W" }, out var open));
             Assert.Equal(new[] { "J8-CS1", "J8-CS3" }, open.Select(s => s.CountSheetNo).OrderBy(s => s));
-            Assert.Equal(0, common.GetItemCodeByCountSheet(new ItemCodeByCountSheetSearchModel(), out var items));
-            Assert.Contains(items, i => i.ItemCode == "J8-I1");
-            Assert.DoesNotContain(items, i => i.ItemCode == "J8-I2");
+            Assert.Equal(0, common.GetItemCodeByCountSheet(new ItemCodeByCountSheetSearchModel { CountSheetNo = "J8-CS1" }, out var items));
+            Assert.Equal(new[] { "J8-I1", "J8-I2" }, items.Select(i => i.ItemCode).OrderBy(i => i));
+            Assert.Equal(0, common.GetItemCodeByCountSheet(new ItemCodeByCountSheetSearchModel { CountSheetNo = "J8-CS1", ItemCode = "J8-I2" }, out items));
+            Assert.Equal("J8-I2", items.Single().ItemCode);
             var exists = new DataExist_CountSheetSearchModel { CountSheetCode = "J8-CS1", ItemCode = "J8-I2", InventoryUnitCode = "PCS", LocationCode = "J8-L1" };
             Assert.Equal(0, common.CheckDataExist_CountSheet(exists, out var found));
             Assert.Equal(("J8-I2", "J8-O", "LA"), found.Select(d => (d.ItemCode, d.OperationCode, d.LotNumber)).Single());
