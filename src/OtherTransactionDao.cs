@@ -36,7 +36,7 @@ namespace IFMS.Handy.DAL
             }
             catch (Exception ex)
             {
-                LoggerManager.Write(LoggerManager.Level.ERROR, ex);
+                LoggerManager.Write(LoggerManager.Level.Error, ex);
                 result = DataAccessHelper.ProcessDbException(ex);
             }
             return result;
@@ -62,14 +62,14 @@ namespace IFMS.Handy.DAL
                 // When WarehouseCode is empty, operations for all warehouses are returned.
                 if (!string.IsNullOrEmpty(model.WarehouseCode))
                 {
-                    qb.AddWhere(LogicOperator.AND, "WarehouseCode", Comparison.EQ, model.WarehouseCode, "@WarehouseCode", DataType.NVarChar);
+                    qb.AddWhere(LogicOperator.And, "WarehouseCode", Comparison.Equal, model.WarehouseCode, "@WarehouseCode", DataType.String);
                 }
 
                 result = DataAccessHelper.ExecuteQuery(qb, out listOperationIssue);
             }
             catch (Exception ex)
             {
-                LoggerManager.Write(LoggerManager.Level.ERROR, ex);
+                LoggerManager.Write(LoggerManager.Level.Error, ex);
                 result = DataAccessHelper.ProcessDbException(ex);
             }
             return result;
@@ -105,14 +105,14 @@ namespace IFMS.Handy.DAL
                 // the same query.
                 if (!string.IsNullOrEmpty(model.Warehouse))
                 {
-                    qb.AddWhere(LogicOperator.AND, "lc.WarehouseCode", Comparison.EQ, model.Warehouse, "@WarehouseCode", DataType.NVarChar);
+                    qb.AddWhere(LogicOperator.And, "lc.WarehouseCode", Comparison.Equal, model.Warehouse, "@WarehouseCode", DataType.String);
                 }
 
                 result = DataAccessHelper.ExecuteQuery(qb, out listLocationLevelMax);
             }
             catch (Exception ex)
             {
-                LoggerManager.Write(LoggerManager.Level.ERROR, ex);
+                LoggerManager.Write(LoggerManager.Level.Error, ex);
                 result = DataAccessHelper.ProcessDbException(ex);
             }
             return result;
@@ -139,13 +139,13 @@ namespace IFMS.Handy.DAL
                 // Unlike the optional filters elsewhere, this condition is always added, so a null
                 // or empty WarehouseCode is passed to the query as a value rather than dropping
                 // the filter.
-                qb.AddWhere(LogicOperator.AND, "WarehouseCode", Comparison.EQ, model.WarehouseCode, "@WarehouseCode", DataType.NVarChar);     
+                qb.AddWhere(LogicOperator.And, "WarehouseCode", Comparison.Equal, model.WarehouseCode, "@WarehouseCode", DataType.String);     
 
                 result = DataAccessHelper.ExecuteQuery(qb, out listItem_AssignWarehouse);
             }
             catch (Exception ex)
             {
-                LoggerManager.Write(LoggerManager.Level.ERROR, ex);
+                LoggerManager.Write(LoggerManager.Level.Error, ex);
                 result = DataAccessHelper.ProcessDbException(ex);
             }
             return result;
@@ -176,7 +176,7 @@ namespace IFMS.Handy.DAL
 
                 if (!string.IsNullOrEmpty(model.ItemCode))
                 {
-                    qb.AddWhere(LogicOperator.AND, SqlFunction.SpecialFieldName("Code"), Comparison.EQ, model.ItemCode, "@Code", DataType.NVarChar);
+                    qb.AddWhere(LogicOperator.And, SqlFunction.SpecialFieldName("Code"), Comparison.Equal, model.ItemCode, "@Code", DataType.String);
                 }
 
                 result = DataAccessHelper.ExecuteQuery(qb, out listCheckLotNo);
@@ -196,7 +196,7 @@ namespace IFMS.Handy.DAL
             }
             catch (Exception ex)
             {
-                LoggerManager.Write(LoggerManager.Level.ERROR, ex);
+                LoggerManager.Write(LoggerManager.Level.Error, ex);
                 result = DataAccessHelper.ProcessDbException(ex);
             }
             return result;
@@ -227,7 +227,7 @@ namespace IFMS.Handy.DAL
 
                 if (!string.IsNullOrEmpty(model.Warehouse))
                 {
-                    qb.AddWhere(LogicOperator.AND, SqlFunction.SpecialFieldName("Code"), Comparison.EQ, model.Warehouse, "@Code", DataType.NVarChar);
+                    qb.AddWhere(LogicOperator.And, SqlFunction.SpecialFieldName("Code"), Comparison.Equal, model.Warehouse, "@Code", DataType.String);
                 }
 
                 result = DataAccessHelper.ExecuteQuery(qb, out listLocationManager);
@@ -242,7 +242,7 @@ namespace IFMS.Handy.DAL
             }
             catch (Exception ex)
             {
-                LoggerManager.Write(LoggerManager.Level.ERROR, ex);
+                LoggerManager.Write(LoggerManager.Level.Error, ex);
                 result = DataAccessHelper.ProcessDbException(ex);
             }
             return result;
@@ -269,18 +269,18 @@ namespace IFMS.Handy.DAL
                 // Warehouse and item are always filtered, even when empty; only the location
                 // filter is optional. The filter on the LEFT JOINed master column keeps only
                 // detail rows whose master exists.
-                qb.AddWhere(LogicOperator.AND, "st.WarehouseCode", Comparison.EQ, model.WarehouseCode, "@WarehouseCode", DataType.NVarChar);
-                qb.AddWhere(LogicOperator.AND, "st_d.ItemCode", Comparison.EQ, model.ItemCode, "@ItemCode", DataType.NVarChar);
+                qb.AddWhere(LogicOperator.And, "st.WarehouseCode", Comparison.Equal, model.WarehouseCode, "@WarehouseCode", DataType.String);
+                qb.AddWhere(LogicOperator.And, "st_d.ItemCode", Comparison.Equal, model.ItemCode, "@ItemCode", DataType.String);
                 if (!string.IsNullOrEmpty(model.LocationCode))
                 {
-                    qb.AddWhere(LogicOperator.AND, "st_d.LocationCode", Comparison.EQ, model.LocationCode, "@LocationCode", DataType.NVarChar);
+                    qb.AddWhere(LogicOperator.And, "st_d.LocationCode", Comparison.Equal, model.LocationCode, "@LocationCode", DataType.String);
                 }
 
                 result = DataAccessHelper.ExecuteQuery(qb, out listLotNo);
             }
             catch (Exception ex)
             {
-                LoggerManager.Write(LoggerManager.Level.ERROR, ex);
+                LoggerManager.Write(LoggerManager.Level.Error, ex);
                 result = DataAccessHelper.ProcessDbException(ex);
             }
             return result;
@@ -309,17 +309,17 @@ namespace IFMS.Handy.DAL
 
                 // WarehouseCode is always applied; an empty value is passed as a parameter and is
                 // not treated as "all warehouses".
-                qb.AddWhere(LogicOperator.AND, "WarehouseCode", Comparison.EQ, model.WarehouseCode, "@WarehouseCode", DataType.NVarChar);
+                qb.AddWhere(LogicOperator.And, "WarehouseCode", Comparison.Equal, model.WarehouseCode, "@WarehouseCode", DataType.String);
                 if (!string.IsNullOrEmpty(model.LocationCode))
                 {
-                    qb.AddWhere(LogicOperator.AND, "LocationCode", Comparison.EQ, model.LocationCode, "@LocationCode", DataType.NVarChar);
+                    qb.AddWhere(LogicOperator.And, "LocationCode", Comparison.Equal, model.LocationCode, "@LocationCode", DataType.String);
                 }
 
                 result = DataAccessHelper.ExecuteQuery(qb, out listItem_AssignWarehouse_Location);
             }
             catch (Exception ex)
             {
-                LoggerManager.Write(LoggerManager.Level.ERROR, ex);
+                LoggerManager.Write(LoggerManager.Level.Error, ex);
                 result = DataAccessHelper.ProcessDbException(ex);
             }
             return result;

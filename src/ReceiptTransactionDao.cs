@@ -98,7 +98,7 @@ namespace IFMS.Handy.DAL
 
                 if (!string.IsNullOrEmpty(model.PONo))
                 {
-                    cmdTxt.AddWhere(LogicOperator.NONE, "PONo", Comparison.E, model.PONo, "@PONo", DataType.STRING);
+                    cmdTxt.AddWhere(LogicOperator.And, "PONo", Comparison.Equal, model.PONo, "@PONo", DataType.String);
                 }
 
                 iResult = DataAccessHelper.ExecuteQuery<PONo_StatusViewModel>(cmdTxt, out listPONo_Status);
@@ -220,7 +220,7 @@ namespace IFMS.Handy.DAL
 
                 if (!string.IsNullOrEmpty(model.ItemCode))
                 {
-                    cmdTxt.AddWhere(LogicOperator.NONE, "mbi.ItemCode", Comparison.E, model.ItemCode, "@ItemCode", DataType.STRING);
+                    cmdTxt.AddWhere(LogicOperator.And, "mbi.ItemCode", Comparison.Equal, model.ItemCode, "@ItemCode", DataType.String);
                 }
 
                 iResult = DataAccessHelper.ExecuteQuery<Lot_SupplierCodeViewModel>(cmdTxt, out listLot_SupplierCode);
@@ -284,7 +284,7 @@ namespace IFMS.Handy.DAL
 
                 if (!string.IsNullOrEmpty(model.Code))
                 {
-                    cmdTxt.AddWhere(LogicOperator.NONE, "ms_businesspartners.Code", Comparison.E, model.Code, "@Code", DataType.STRING);
+                    cmdTxt.AddWhere(LogicOperator.And, "ms_businesspartners.Code", Comparison.Equal, model.Code, "@Code", DataType.String);
                 }
 
                 iResult = DataAccessHelper.ExecuteQuery<BusinessPartnerCodeViewModel>(cmdTxt, out listBusinessPartnerCode);
@@ -325,7 +325,7 @@ namespace IFMS.Handy.DAL
 
                 if (!string.IsNullOrEmpty(model.Warehouse))
                 {
-                    cmdTxt.AddWhere(LogicOperator.NONE, "lc.WarehouseCode", Comparison.E, model.Warehouse, "@WarehouseCode", DataType.STRING);
+                    cmdTxt.AddWhere(LogicOperator.And, "lc.WarehouseCode", Comparison.Equal, model.Warehouse, "@WarehouseCode", DataType.String);
                 }
 
                 iResult = DataAccessHelper.ExecuteQuery<LocationLevelMaxViewModel>(cmdTxt, out listLocationLevelMax);
@@ -357,7 +357,7 @@ namespace IFMS.Handy.DAL
                 // whenever at least one such item exists at all.
                 if (!string.IsNullOrEmpty(model.ItemCode))
                 {
-                    cmdTxt.AddWhere(LogicOperator.NONE,SqlFunction.SpecialFieldName("Code"), Comparison.E, model.ItemCode, "@Code", DataType.STRING);
+                    cmdTxt.AddWhere(LogicOperator.And,SqlFunction.SpecialFieldName("Code"), Comparison.Equal, model.ItemCode, "@Code", DataType.String);
                 }
 
                 iResult = DataAccessHelper.ExecuteQuery<CheckLotNoViewModel>(cmdTxt, out listCheckLotNo);
@@ -410,7 +410,7 @@ namespace IFMS.Handy.DAL
 
                 if (!string.IsNullOrEmpty(model.LocationCode))
                 {
-                    cmdTxt.AddWhere(LogicOperator.NONE, "mn.LocationCode", Comparison.E, model.LocationCode, "@LocationCode", DataType.STRING);
+                    cmdTxt.AddWhere(LogicOperator.And, "mn.LocationCode", Comparison.Equal, model.LocationCode, "@LocationCode", DataType.String);
                 }
 
                 iResult = DataAccessHelper.ExecuteQuery<Item_AssignWarehouse_LocationViewModel>(cmdTxt, out listItem_AssignWarehouse_Location);
@@ -499,7 +499,7 @@ namespace IFMS.Handy.DAL
                 // bResult is true if any such warehouse exists.
                 if (!string.IsNullOrEmpty(model.Warehouse))
                 {
-                    cmdTxt.AddWhere(LogicOperator.NONE, SqlFunction.SpecialFieldName("Code"), Comparison.E, model.Warehouse, "@Code", DataType.STRING);
+                    cmdTxt.AddWhere(LogicOperator.And, SqlFunction.SpecialFieldName("Code"), Comparison.Equal, model.Warehouse, "@Code", DataType.String);
                 }
 
                 iResult = DataAccessHelper.ExecuteQuery<LocationManagerViewModel>(cmdTxt, out listLocationManager);
@@ -613,7 +613,7 @@ namespace IFMS.Handy.DAL
  
                 if (!string.IsNullOrEmpty(model.WarehouseCode))
                 {
-                    cmdTxt.AddWhere(LogicOperator.NONE, "WarehouseCode", Comparison.E, model.WarehouseCode, "@WarehouseCode", DataType.STRING);
+                    cmdTxt.AddWhere(LogicOperator.And, "WarehouseCode", Comparison.Equal, model.WarehouseCode, "@WarehouseCode", DataType.String);
                 }
 
                 iResult = DataAccessHelper.ExecuteQuery<OperationIssueViewModel>(cmdTxt, out listOperationIssue);
@@ -647,7 +647,7 @@ namespace IFMS.Handy.DAL
 
                 if (!string.IsNullOrEmpty(model.Transaction))
                 {
-                    cmdTxt.AddWhere(LogicOperator.NONE, "DocumentNumber", Comparison.E, model.Transaction, "@DocumentNumber", DataType.STRING);
+                    cmdTxt.AddWhere(LogicOperator.And, "DocumentNumber", Comparison.Equal, model.Transaction, "@DocumentNumber", DataType.String);
                 }
 
                 iResult = DataAccessHelper.ExecuteQuery<Item_TransactionNoViewModel>(cmdTxt, out listItem_TransactionNo);

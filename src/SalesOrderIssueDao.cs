@@ -130,7 +130,7 @@ namespace IFMS.Handy.DAL
                 // the existing WHERE clause.
                 if (!string.IsNullOrEmpty(model.SONo))
                 {
-                    sqlBuilder.AddWhere(LogicOperator.And, "SalesOrderNo", Comparison.Equals, model.SONo, "@SONo", DataType.String);
+                    sqlBuilder.AddWhere(LogicOperator.And, "SalesOrderNo", Comparison.Equal, model.SONo, "@SONo", DataType.String);
                 }
                 iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, out listItem_SO);
             }
@@ -253,7 +253,7 @@ namespace IFMS.Handy.DAL
 
                 if (!string.IsNullOrEmpty(model.Warehouse))
                 {
-                    sqlBuilder.AddWhere(LogicOperator.And, "lc.WarehouseCode", Comparison.Equals, model.Warehouse, "@WarehouseCode", DataType.String);
+                    sqlBuilder.AddWhere(LogicOperator.And, "lc.WarehouseCode", Comparison.Equal, model.Warehouse, "@WarehouseCode", DataType.String);
                 }
                 
                 iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, out listLocationLevelMax);
@@ -290,7 +290,7 @@ namespace IFMS.Handy.DAL
                 // Location is an optional extra filter, applied only when LocationCode is set.
                 if (!string.IsNullOrEmpty(model.LocationCode))
                 {
-                    sqlBuilder.AddWhere(LogicOperator.And, "st_d.LocationCode", Comparison.Equals, model.LocationCode, "@LocationCode", DataType.String);
+                    sqlBuilder.AddWhere(LogicOperator.And, "st_d.LocationCode", Comparison.Equal, model.LocationCode, "@LocationCode", DataType.String);
                 }
 
                 iResult = DataAccessHelper.ExecuteQuery(sqlBuilder, out listLotNo);
@@ -325,7 +325,7 @@ namespace IFMS.Handy.DAL
                 // ItemCode, every lot-managed item is returned.
                 if (!string.IsNullOrEmpty(model.ItemCode))
                 {
-                    sqlBuilder.AddWhere(LogicOperator.And, SqlFunction.SpecialFieldName("Code"), Comparison.Equals, model.ItemCode, "@Code", DataType.String);
+                    sqlBuilder.AddWhere(LogicOperator.And, SqlFunction.SpecialFieldName("Code"), Comparison.Equal, model.ItemCode, "@Code", DataType.String);
                 }
 
 

@@ -13,7 +13,7 @@ namespace IVS.Framework.Common.Helper
 {
     public static class LoggerManager
     {
-        public enum Level { Error, ERROR = Error }
+        public enum Level { Error }
 
         public static void Write(Level level, Exception ex)
         {
