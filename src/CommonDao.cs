@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
-using System.Text;
 
 namespace IFMS.Handy.DAL
 {
@@ -17,12 +16,9 @@ namespace IFMS.Handy.DAL
         {
             int iRetCode = 0;
             userInfo = null;
-            SqlQueryBuilder cmd = null;
             try
             {
-
-                
-                cmd = new SqlQueryBuilder();
+                SqlQueryBuilder cmd = new SqlQueryBuilder();
                 cmd.AddQuery(@"
                 SELECT *  , SYSDATE() AS CurrentDate
                 FROM ms_users 
@@ -35,9 +31,9 @@ namespace IFMS.Handy.DAL
                 cmd.Parameters.Add("@Password", model.Password);
                 cmd.Parameters.Add("@Status", model.Status);
 
-                List<LoginViewModel> ds = null;
+                List<LoginViewModel> ds;
                 iRetCode = DataAccessHelper.ExecuteQuery<LoginViewModel>(cmd, out ds);
-                if (iRetCode == 0) //check return norm
+                if (iRetCode == ResponseCode.SUCCESS)
                 {
 
                     userInfo = ds.FirstOrDefault();                    
@@ -58,8 +54,8 @@ namespace IFMS.Handy.DAL
             userInfo = null;
             try
             {
-                StringBuilder strCmd = new StringBuilder();
-                strCmd.Append(@"
+                SqlQueryBuilder cmd = new SqlQueryBuilder();
+                cmd.AddQuery(@"
                 SELECT 
                     e.ID  as EmployeeID,
                     u.EmployeeCode as EmployeeCode,
@@ -75,16 +71,12 @@ namespace IFMS.Handy.DAL
                 AND u.Password = @Password
                 AND u.IsActive = 1 ");
 
-
-                SqlQueryBuilder cmd = new SqlQueryBuilder();
-                cmd.AddQuery(strCmd.ToString());
-                
                 cmd.Parameters.Add("@Code", model.UserCode);
                 cmd.Parameters.Add("@Password", model.Password);
 
-                List<LoginOnlineViewModel> ds = new List<LoginOnlineViewModel>();
+                List<LoginOnlineViewModel> ds;
                 iRetCode = DataAccessHelper.ExecuteQuery<LoginOnlineViewModel>(cmd, out ds);
-                if (iRetCode == 0) //check return norm
+                if (iRetCode == ResponseCode.SUCCESS)
                 {
 
                     userInfo = ds.FirstOrDefault();
@@ -105,8 +97,8 @@ namespace IFMS.Handy.DAL
             lstscreen = null;
             try
             {
-                SqlQueryBuilder cmd1 = new SqlQueryBuilder();
-                cmd1.AddQuery(@"
+                SqlQueryBuilder cmd = new SqlQueryBuilder();
+                cmd.AddQuery(@"
                      SELECT DISTINCT
                           m.FunctionCode
                         FROM
@@ -119,9 +111,9 @@ namespace IFMS.Handy.DAL
                                                 WHERE FunctionCode LIKE 'Handy_%'
                                                 AND OperCode = 'All') ");
 
-                if (!string.IsNullOrEmpty(model.UserCode))  {  cmd1.AddWhere(LogicOperator.And, "mgr.UserCode", Comparison.Equal, model.UserCode, "@Code", DataType.String); }
+                if (!string.IsNullOrEmpty(model.UserCode))  {  cmd.AddWhere(LogicOperator.And, "mgr.UserCode", Comparison.Equal, model.UserCode, "@Code", DataType.String); }
 
-                iRetCode = DataAccessHelper.ExecuteQuery<ScreenDTO>(cmd1, out lstscreen);
+                iRetCode = DataAccessHelper.ExecuteQuery<ScreenDTO>(cmd, out lstscreen);
 
             }
             catch (Exception ex)
@@ -1237,8 +1229,8 @@ namespace IFMS.Handy.DAL
             listWarehouse_Active = null;
             try
             {
-                StringBuilder strCmd = new StringBuilder();
-                strCmd.Append(@"SELECT DISTINCT 
+                SqlQueryBuilder cmd = new SqlQueryBuilder();
+                cmd.AddQuery(@"SELECT DISTINCT 
                      ms_warehouseassign.GroupCode as GroupCode, 
                      ms_warehouseassign.WarehouseCode as Code
                     FROM ms_warehouses 
@@ -1246,10 +1238,6 @@ namespace IFMS.Handy.DAL
                     LEFT JOIN ms_groupsassign ON ms_warehouseassign.GroupCode = ms_groupsassign.GroupCode
                     LEFT JOIN ms_users ON ms_groupsassign.UserCode  = ms_users.Code 
                     WHERE 1 = 1 ");
-
-                SqlQueryBuilder cmd = new SqlQueryBuilder();
-                cmd.AddQuery(strCmd.ToString());
-
 
                 cmd.AddWhere(LogicOperator.And, "ms_warehouses.IsActive", Comparison.Equal, 1, "@IsActive", DataType.String);
                 cmd.AddWhere(LogicOperator.And, "ms_users.Code", Comparison.Equal, model.UserCode, "@UserCode", DataType.String);
@@ -2118,10 +2106,10 @@ namespace IFMS.Handy.DAL
             return iRetCode;
         }
 
-        public int GetInstructionNo(CheckInstructionNoModel model, out List<CheckInstructionNoModel> listPOList)
+        public int GetInstructionNo(CheckInstructionNoModel model, out List<CheckInstructionNoModel> listInstructionNo)
         {
             int iRetCode = 0;
-            listPOList = null;
+            listInstructionNo = null;
             try
             {
 
@@ -2133,7 +2121,7 @@ namespace IFMS.Handy.DAL
                      AND 1 = 1 ");
                 if (!string.IsNullOrEmpty(model.InstructionNo)) cmd.AddWhere(LogicOperator.And, "InstructionNo", Comparison.Equal, model.InstructionNo, "@InstructionNo", DataType.String);
                 cmd.AddOrderBy("InstructionNo", Sorting.Asc);
-                iRetCode = DataAccessHelper.ExecuteQuery<CheckInstructionNoModel>(cmd, out listPOList);
+                iRetCode = DataAccessHelper.ExecuteQuery<CheckInstructionNoModel>(cmd, out listInstructionNo);
             }
             catch (Exception ex)
             {
