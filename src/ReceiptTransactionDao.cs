@@ -450,10 +450,10 @@ namespace IFMS.Handy.DAL
                 }
                 else
                 {
-                    CommonDao CommonDao = new CommonDao();
+                    CommonDao commonDao = new CommonDao();
                     List<WarehouseViewModel> lstWarehouse;
                     WarehouseSearchModel searchModel = new WarehouseSearchModel() { WarehouseCode = model.WarehouseCode };
-                    iResult = CommonDao.GetWarehouse(searchModel, out lstWarehouse);
+                    iResult = commonDao.GetWarehouse(searchModel, out lstWarehouse);
                     // When the lookup does not return SUCCESS, listWarehouseActive stays null and
                     // the status code from CommonDao is passed straight back to the caller.
                     if (iResult == ResponseCode.SUCCESS)

@@ -28,10 +28,10 @@ namespace IFMS.Handy.DAL
             {
                 if (model.isOnline)
                 {
-                    CommonDao _objDao = new CommonDao();
+                    CommonDao commonDao = new CommonDao();
                     // The CommonDao overload that takes the search model runs here, not the
                     // parameterless GetSONo below.
-                    iResult = _objDao.GetSONo(model, out listSONo);
+                    iResult = commonDao.GetSONo(model, out listSONo);
                 }
                 // bResult is true only when at least one row came back. A null list and an empty
                 // list both give false.
