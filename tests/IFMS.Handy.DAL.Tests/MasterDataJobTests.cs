@@ -5,7 +5,7 @@ using Xunit;
 
 namespace IFMS.Handy.DAL.Tests
 {
-    /// <summary>Jobs 1 to 5 of JOBS.md: sign-in, sync, master data, warehouses and assigned items.</summary>
+    /// <summary>Sign-in, sync, master data, warehouses and assigned items.</summary>
     public class MasterDataJobTests
     {
         private readonly CommonDao common = new CommonDao();

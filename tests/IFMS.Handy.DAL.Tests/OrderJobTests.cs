@@ -5,7 +5,7 @@ using Xunit;
 
 namespace IFMS.Handy.DAL.Tests
 {
-    /// <summary>Jobs 10 to 12 of JOBS.md: purchase orders, outsourcing and production, sales orders.</summary>
+    /// <summary>Purchase orders, outsourcing and production, sales orders.</summary>
     public class OrderJobTests
     {
         private readonly CommonDao common = new CommonDao();

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace IFMS.Handy.DAL.Tests
 {
-    /// <summary>The rules, branches and error paths that the jobs rest on.</summary>
+    /// <summary>The rules, branches and error paths that the DAO calls rest on.</summary>
     public class RuleTests
     {
         private readonly CommonDao common = new CommonDao();

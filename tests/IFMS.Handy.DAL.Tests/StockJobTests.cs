@@ -5,7 +5,7 @@ using Xunit;
 
 namespace IFMS.Handy.DAL.Tests
 {
-    /// <summary>Jobs 6 to 9 and 13 of JOBS.md: lots, stock, stock count, barcodes and stock documents.</summary>
+    /// <summary>Lots, stock, stock count, barcodes and stock documents.</summary>
     public class StockJobTests
     {
         private readonly CommonDao common = new CommonDao();
