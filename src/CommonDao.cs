@@ -468,10 +468,10 @@ namespace IFMS.Handy.DAL
             return iRetCode;
         }
 
-        public int GetCountSheetNo(GetCountSheetNoSearchModel model, out List<GetCountSheetNoViewModel> lstItem)
+        public int GetCountSheetNo(GetCountSheetNoSearchModel model, out List<GetCountSheetNoViewModel> listCountSheetNo)
         {
             int iRetCode = 0;
-            lstItem = null;
+            listCountSheetNo = null;
             try
             {
                 SqlQueryBuilder cmd = new SqlQueryBuilder();
@@ -497,7 +497,7 @@ namespace IFMS.Handy.DAL
                 cmd.AddWhere(LogicOperator.And, "WarehouseCode", Comparison.Equal, model.WarehouseCode, "@warehousecode", DataType.String);
 
                 cmd.AddWhere(LogicOperator.And, SqlFunction.SpecialFieldName("Status"), Comparison.In, "1,2", "", DataType.String);
-                iRetCode = DataAccessHelper.ExecuteQuery<GetCountSheetNoViewModel>(cmd, out lstItem);
+                iRetCode = DataAccessHelper.ExecuteQuery<GetCountSheetNoViewModel>(cmd, out listCountSheetNo);
             }
             catch (Exception ex)
             {
@@ -507,10 +507,10 @@ namespace IFMS.Handy.DAL
             return iRetCode;
         }
 
-        public int GetCountSheetNoExist(GetCountSheetNoSearchModel model, out List<GetCountSheetNoViewModel> lstItem)
+        public int GetCountSheetNoExist(GetCountSheetNoSearchModel model, out List<GetCountSheetNoViewModel> listCountSheetNo)
         {
             int iRetCode = 0;
-            lstItem = null;
+            listCountSheetNo = null;
             try
             {
                 SqlQueryBuilder cmd = new SqlQueryBuilder();
@@ -540,7 +540,7 @@ namespace IFMS.Handy.DAL
 
                 cmd.EndCondtionGroup();
 
-                iRetCode = DataAccessHelper.ExecuteQuery<GetCountSheetNoViewModel>(cmd, out lstItem);
+                iRetCode = DataAccessHelper.ExecuteQuery<GetCountSheetNoViewModel>(cmd, out listCountSheetNo);
             }
             catch (Exception ex)
             {
